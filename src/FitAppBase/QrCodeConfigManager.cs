@@ -160,10 +160,10 @@ namespace DORVINIX.SAT.FittingApps.FitAppBase
             // missing ';'.
             switch (qrCodeList.Count)
             {
-                case 99: //one HI => CountFieldsMonaural + trailing ";"
+                case CountFieldsMonaural + 1: //one HI + trailing ";"
                     countHi = 1;
                     break;
-                case 197: //two HI => CountFieldsbinaural + trailing ";"
+                case CountFieldsBinaural + 1: //two HI + trailing ";"
                     countHi = 2;
                     break;
 
